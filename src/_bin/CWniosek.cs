@@ -11,7 +11,6 @@ using System.Runtime.InteropServices;
 using System.Linq;
 using GWOPObj;
 using OMDictionaries;
-using GWOPDictionaries;
 using GWOPConversion;
 using System.Data.Linq;
 using System.Data.OleDb;
@@ -444,7 +443,7 @@ namespace GWOP2Excel
                 FillCellData(ref excelWorkSheet, wiersz, i++, pozycja.Przerwaly_M.ToString());
                 FillCellData(ref excelWorkSheet, wiersz, i++, pozycja.Przerwaly_O.ToString());
 
-                if (wiersz == 9)// Kontynuuja są pod spodem zapisywane informacje do licznika
+                if (wiersz == 12)// Kontynuuja są pod spodem zapisywane informacje do licznika
                 {
                     FillCellData(ref excelWorkSheet, wiersz, i++, pozycja.PARENT.Zal2_1a_Kontynuuja_K.ToString(), false);
                       FillCellData(ref excelWorkSheet, wiersz, i++, pozycja.PARENT.Zal2_1a_Kontynuuja_M.ToString(), false);
@@ -767,7 +766,8 @@ namespace GWOP2Excel
         /// </summary>
         public void LoadFileAsync(object sender, DoWorkEventArgs e)
         {
-
+            object[] argumenty = (object[])e.Argument; // plik, wniosek, słownik źródeł finansowania
+            e.Result = ImportZestawieniaDokumentow((string)argumenty[0], (CWniosek)argumenty[1], (CSlownik)argumenty[2], (BackgroundWorker)sender);
         }
 
         // poprawka na przypadki błędnych wartości decimal w arkuszu Excel
@@ -1349,7 +1349,7 @@ namespace GWOP2Excel
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
                 // Otwarcie pliku Excel
                 
-                Workbook excelWorkBook = excelApp.Workbooks.Open(NazwaSzablonu("*.dat"), System.Type.Missing, System.Type.Missing, System.Type.Missing,
+                Workbook excelWorkBook = excelApp.Workbooks.Open(NazwaSzablonu("szablonIG.dat"), System.Type.Missing, System.Type.Missing, System.Type.Missing,
                                                                     System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing,
                                                                     System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing,
                                                                     System.Type.Missing, System.Reflection.Missing.Value, (object)System.Reflection.Missing.Value);
