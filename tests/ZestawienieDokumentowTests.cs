@@ -236,10 +236,15 @@ namespace GWOP2Excel.Tests
         }
 
         [Fact]
-        public void NazwaSzablonuICheckDecimal()
+        public void NazwaSzablonu_SciezkaSzablonuObokBibliotekiLubPustyTekst()
         {
             Assert.True(File.Exists(Helper.NazwaSzablonu("szablonPOKL.dat")));
             Assert.Equal("", Helper.NazwaSzablonu("brak.dat"));
+        }
+
+        [Fact]
+        public void CheckDecimal_LiczbaZPrzecinkiemLubPustyTekst()
+        {
             Assert.True(Helper.CheckDecimal("12,50"));
             Assert.False(Helper.CheckDecimal(""));
         }

@@ -6,14 +6,13 @@ namespace OMDictionaries
     /// </summary>
     public class CSlownik : Dictionary<string, string>
     {
-        /// <summary> Zwraca element o podanym kodzie; gdy go nie ma: null, a przy wymagany == true wyjątek
+        /// <summary> Zwraca element o podanym kodzie, null gdy go nie ma
         /// </summary>
         public string ELEM(string kod, bool wymagany)
         {
             string element;
-            if (TryGetValue(kod, out element) || !wymagany)
-                return element;
-            throw new KeyNotFoundException(kod);
+            TryGetValue(kod, out element);
+            return element;
         }
     }
 }
