@@ -212,16 +212,15 @@ namespace Microsoft.Office.Interop.Excel
 
         /// <summary> Wstawia puste wiersze w miejscu zakresu, przesuwając niższe wiersze w dół
         /// </summary>
-        public object Insert(object Shift, object CopyOrigin)
+        public void Insert(object Shift, object CopyOrigin)
         {
             if (arkusz.LastRowNum >= Wiersz1 - 1)
                 arkusz.ShiftRows(Wiersz1 - 1, arkusz.LastRowNum, Wiersz2 - Wiersz1 + 1);
-            return true;
         }
 
         /// <summary> Usuwa wiersze zakresu, przesuwając niższe wiersze w górę
         /// </summary>
-        public object Delete(object Shift)
+        public void Delete(object Shift)
         {
             for (int i = Wiersz1 - 1; i < Wiersz2; i++)
             {
@@ -231,7 +230,6 @@ namespace Microsoft.Office.Interop.Excel
             }
             if (arkusz.LastRowNum >= Wiersz2)
                 arkusz.ShiftRows(Wiersz2, arkusz.LastRowNum, Wiersz1 - Wiersz2 - 1);
-            return true;
         }
 
         /// <summary> Scala komórki zakresu

@@ -8,7 +8,9 @@ namespace OMDictionaries
     {
         /// <summary> Zwraca element o podanym kodzie, null gdy go nie ma
         /// </summary>
-        public string ELEM(string kod, bool wymagany)
+        /// <param name="kod">Kod</param>
+        /// <param name="opcja">Drugi argument wywołujących (Helper podaje false); nie zmienia wyniku</param>
+        public string ELEM(string kod, bool opcja)
         {
             string element;
             TryGetValue(kod, out element);
