@@ -59,7 +59,7 @@ namespace GWOP2Excel.Tests
 
             Helper.ImportZestawieniaDokumentowIG(plik, wniosek);
 
-            Assert.Equal(new[] { "Zadanie A", "1 FV 1|K/1|Laptop|2024-01-02|2024-01-09|123|100|110|23", "Zadanie B", "2 FV 3|||2024-05-06||99.5|0|0|0", "3 FV 2||Mysz|||10.5|0|0|0" },
+            Assert.Equal(new[] { "Zadanie A", "1 FV 1|K/1|Laptop|2024-01-02|2024-01-09|123|100|110|23", "Zadanie B", "2 FV 2||Mysz|||10.5|0|0|0", "3 FV 3|||2024-05-06||99.5|0|0|0" },
                 wniosek.PostepFinansowyPoPriorytecie.Select(p => p.FLAGA_ZADANIE ? p.NUMER_DOKUMENTU : p.LP + " " + string.Join("|", p.NUMER_DOKUMENTU, p.NUMER_INNY, p.NAZWA_TOWARU,
                     p.DOKUMENT_DATA_WYSTAWIENIA_2_XML, p.DATA_ZAPLATY_TEKST_2_XLS, p.KWOTA_BRUTTO.ToString(CultureInfo.InvariantCulture), p.KWOTA_NETTO.ToString(CultureInfo.InvariantCulture),
                     p.KWOTA_KWAL.ToString(CultureInfo.InvariantCulture), p.KWOTA_VAT.ToString(CultureInfo.InvariantCulture))));

@@ -1480,6 +1480,8 @@ namespace GWOP2Excel
                             {
                                 cWniosek.PostepFinansowyPoPriorytecie.Insert(cWniosek.PostepFinansowyPoPriorytecie.Count-1, _cTmpCWniosekWiersz);
                             }
+                            // kolejny dokument tego zadania trafia za ten
+                            cZestawienieDokumentowPozycja = _cTmpCWniosekWiersz;
                             _cTmpCWniosekWiersz.NUMER_DOKUMENTU = numerDokumentu;
 
 
