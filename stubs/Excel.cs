@@ -20,6 +20,12 @@ namespace Microsoft.Office.Interop.Excel
     {
         public Workbooks Workbooks { get; } = new Workbooks();
         public bool Visible { get; set; }
+
+        /// <summary> Zamyka Excela; stand-in nie uruchamia procesu, więc nie ma czego kończyć
+        /// </summary>
+        public void Quit()
+        {
+        }
     }
 
     public class Workbooks

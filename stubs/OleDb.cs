@@ -32,6 +32,7 @@ namespace System.Data.OleDb
     public class OleDbConnection
     {
         private readonly string plik;
+        private FileStream otwartyPlik;
         internal HSSFWorkbook Skoroszyt;
 
         public OleDbConnection(string connectionString)
@@ -39,12 +40,21 @@ namespace System.Data.OleDb
             plik = (string)new DbConnectionStringBuilder { ConnectionString = connectionString }["Data Source"];
         }
 
+        /// <summary> Jak Jet: plik zostaje otwarty (inni mogą go tylko czytać) aż do Close
+        /// </summary>
         public void Open()
         {
+            otwartyPlik = File.OpenRead(plik);
             using (FileStream strumien = File.OpenRead(plik))
             {
                 Skoroszyt = new HSSFWorkbook(strumien);
             }
+        }
+
+        public void Close()
+        {
+            if (otwartyPlik != null)
+                otwartyPlik.Dispose();
         }
 
         /// <summary> Tabele skoroszytu: wiersz na arkusz, TABLE_NAME to nazwa arkusza i "$"

@@ -171,6 +171,7 @@ namespace GWOP2Excel.Tests
             Assert.False(wniosek.SprawdzCzyIsniejaPozycjeZestawieniaDokumentow());
             Assert.Equal(new[] { "Zadanie 1", "Zadanie 2", "Koszty pośrednie" }, Opis(wniosek.ZestawienieDokumentow));
             Assert.Equal(przedImportem, Opis(wniosek.KopiaZestawieniaDokumentow));
+            using (File.OpenWrite(plik)) { } // plik zwolniony: można go poprawić i zapisać
         }
 
         [Fact]
@@ -210,7 +211,7 @@ namespace GWOP2Excel.Tests
                 new object[] { "Zadanie 1" },
                 new object[] { null, "" },
                 new object[] { null, "A", "K", null, null, "a", "N" },
-                new object[] { null, "B", "K", null, null, "b", "N" },
+                new object[] { null, "B", "K", null, null, "b", "X" },
                 new object[] { null, "C", "K", null, null, "c", "N" },
                 new object[] { "Zadanie 2" },
                 new object[] { null, "" },
@@ -219,8 +220,9 @@ namespace GWOP2Excel.Tests
             string nazwaZadania = "";
             CWniosek wniosek = Wniosek();
 
-            Helper.ImportZestawieniaDokumentowStronicowanie(1, ref pageSize, plik, ref rowsCount, ref nazwaZadania, wniosek, Zrodla());
+            ImportExcelValidator wynik = Helper.ImportZestawieniaDokumentowStronicowanie(1, ref pageSize, plik, ref rowsCount, ref nazwaZadania, wniosek, Zrodla());
 
+            Assert.Equal(new[] { "5:7" }, wynik.errorList.Select(b => b.Row + ":" + b.Column)); // wiersz arkusza z błędną wartością
             Assert.Equal(new[] { "Zadanie 1", "A", "B", "Zadanie 2", "Koszty pośrednie" }, wniosek.ZestawienieDokumentow.Select(p => p.ZADANIE_TEKST + p.NUMER_DOKUMENTU));
             Assert.Equal(3, pageSize);
             Assert.Equal(8, rowsCount);
@@ -233,6 +235,7 @@ namespace GWOP2Excel.Tests
 
             Assert.Equal(new[] { "Zadanie 1", "C", "Zadanie 2", "D", "Koszty pośrednie" }, wniosek.ZestawienieDokumentow.Select(p => p.ZADANIE_TEKST + p.NUMER_DOKUMENTU));
             Assert.Equal("Zadanie 2", nazwaZadania);
+            using (File.OpenWrite(plik)) { } // plik zwolniony po imporcie
         }
 
         [Fact]

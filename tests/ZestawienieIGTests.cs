@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using GWPIGObj;
 using NPOI.HSSF.UserModel;
@@ -63,6 +64,7 @@ namespace GWOP2Excel.Tests
                 wniosek.PostepFinansowyPoPriorytecie.Select(p => p.FLAGA_ZADANIE ? p.NUMER_DOKUMENTU : p.LP + " " + string.Join("|", p.NUMER_DOKUMENTU, p.NUMER_INNY, p.NAZWA_TOWARU,
                     p.DOKUMENT_DATA_WYSTAWIENIA_2_XML, p.DATA_ZAPLATY_TEKST_2_XLS, p.KWOTA_BRUTTO.ToString(CultureInfo.InvariantCulture), p.KWOTA_NETTO.ToString(CultureInfo.InvariantCulture),
                     p.KWOTA_KWAL.ToString(CultureInfo.InvariantCulture), p.KWOTA_VAT.ToString(CultureInfo.InvariantCulture))));
+            using (File.OpenWrite(plik)) { } // plik zwolniony po imporcie
         }
     }
 }

@@ -83,10 +83,11 @@ namespace GWOP2Excel
         public static void EksportZalacznik2(string fileName, CWniosek cWniosek)
         {
             CultureInfo ci = Thread.CurrentThread.CurrentCulture;
+            Microsoft.Office.Interop.Excel.Application excelApp = null;
             try
             {
                 // Ustawienie języka i inicjalizecja obektu Excell
-                Microsoft.Office.Interop.Excel.Application excelApp = new Microsoft.Office.Interop.Excel.Application();
+                excelApp = new Microsoft.Office.Interop.Excel.Application();
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
                 // Dodanie pliku Excel
                 Workbook excelWorkBook = excelApp.Workbooks.Add(System.Type.Missing);
@@ -112,6 +113,11 @@ namespace GWOP2Excel
             {
                 Thread.CurrentThread.CurrentCulture = ci;
                 throw new Exception(ex.Message);
+            }
+            finally
+            {
+                if (excelApp != null)
+                    excelApp.Quit();
             }
             Thread.CurrentThread.CurrentCulture = ci;
         }
@@ -293,10 +299,11 @@ namespace GWOP2Excel
         public static void EksportZalacznik2ToTemplate(string fileName, CWniosek cWniosek)
         {
            CultureInfo ci = Thread.CurrentThread.CurrentCulture;
+            Microsoft.Office.Interop.Excel.Application excelApp = null;
             try
             {
                 // Ustawienie języka i inicjalizecja obektu Excell
-                Microsoft.Office.Interop.Excel.Application excelApp = new Microsoft.Office.Interop.Excel.Application();
+                excelApp = new Microsoft.Office.Interop.Excel.Application();
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
                 // Dodanie pliku Excel
                 Workbook excelWorkBook = excelApp.Workbooks.Open(NazwaSzablonu("Zalcznik2Template.xlt"), System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing,
@@ -366,7 +373,7 @@ namespace GWOP2Excel
                 {
                     
                     drawPriorytetAdd = false;
-                    if (lastPriorytetAdd != pozycja.Priorytet && lasDzialaniedAdd != pozycja.Dzialanie)
+                    if (lastPriorytetAdd != pozycja.Priorytet)
                     {
                             lasDzialaniedAdd = pozycja.Dzialanie;
                             lastPriorytetAdd = pozycja.Priorytet;
@@ -416,6 +423,11 @@ namespace GWOP2Excel
             {
                 Thread.CurrentThread.CurrentCulture = ci;
                 throw;
+            }
+            finally
+            {
+                if (excelApp != null)
+                    excelApp.Quit();
             }
             Thread.CurrentThread.CurrentCulture = ci;
         }
@@ -631,9 +643,10 @@ namespace GWOP2Excel
         /// </summary>
         public static void OtworzDokument(string fileName)
         {
+            Microsoft.Office.Interop.Excel.Application excelApp = null;
             try
             {
-                Microsoft.Office.Interop.Excel.Application excelApp = new Microsoft.Office.Interop.Excel.Application();
+                excelApp = new Microsoft.Office.Interop.Excel.Application();
                 excelApp.Workbooks.Open(fileName, Missing.Value, Missing.Value, Missing.Value,
                                         Missing.Value, Missing.Value, Missing.Value, Missing.Value,
                                         Missing.Value, Missing.Value, Missing.Value, Missing.Value,
@@ -642,6 +655,9 @@ namespace GWOP2Excel
             }
             catch (Exception)
             {
+                if (excelApp != null)
+                    excelApp.Quit();
+                excelApp = null;
 
                 // zmiana języka MS Excel na angielski
                 try
@@ -649,7 +665,7 @@ namespace GWOP2Excel
                     using (ExcelUILanguageHelper helper = new ExcelUILanguageHelper())
                     {
                         // otwarcie w uhonorowaniem zmiany języka
-                        Microsoft.Office.Interop.Excel.Application excelApp = new Microsoft.Office.Interop.Excel.Application();
+                        excelApp = new Microsoft.Office.Interop.Excel.Application();
                         excelApp.Workbooks.Open(fileName, Missing.Value, Missing.Value, Missing.Value,
                                                 Missing.Value, Missing.Value, Missing.Value, Missing.Value,
                                                 Missing.Value, Missing.Value, Missing.Value, Missing.Value,
@@ -660,6 +676,8 @@ namespace GWOP2Excel
                 }
                 catch (Exception)
                 {
+                    if (excelApp != null)
+                        excelApp.Quit();
                     MessageBox.Show("Nie udało się otworzyć dokumentu.", "Informacja",
                                   MessageBoxButtons.OK, MessageBoxIcon.Warning);
                     
@@ -674,10 +692,11 @@ namespace GWOP2Excel
         public static void EksportZestawieniaDokumentow(string fileName, CWniosek cWniosek)
         {
             CultureInfo ci = Thread.CurrentThread.CurrentCulture;
+            Microsoft.Office.Interop.Excel.Application excelApp = null;
             try
             {
                 // Ustawienie języka i inicjalizecja obektu Excell
-                Microsoft.Office.Interop.Excel.Application excelApp = new Microsoft.Office.Interop.Excel.Application();
+                excelApp = new Microsoft.Office.Interop.Excel.Application();
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
                 // Otwarcie pliku Excel
                 Workbook excelWorkBook = excelApp.Workbooks.Open(NazwaSzablonu("szablonPOKL.dat"), System.Type.Missing, System.Type.Missing, System.Type.Missing,
@@ -712,6 +731,11 @@ namespace GWOP2Excel
             {
                 Thread.CurrentThread.CurrentCulture = ci;
                 throw new Exception(ex.Message);
+            }
+            finally
+            {
+                if (excelApp != null)
+                    excelApp.Quit();
             }
             Thread.CurrentThread.CurrentCulture = ci;
         }
@@ -801,12 +825,12 @@ namespace GWOP2Excel
 
             ImportExcelValidator result = new ImportExcelValidator();
             result.ZaimportowanePozycje = 0;
+            OleDbConnection excelConnection = null;
             try
             {
             cWniosek.UtworzKopieZestawieniaDokumentow();
             cWniosek.UsunDokumentyZZestawienia();
 
-            OleDbConnection excelConnection = null;
             System.Data.DataTable excelSheets = null;
             string strConn = ExcelConnectionString(FileName);
             excelConnection = new OleDbConnection(strConn);
@@ -1080,9 +1104,17 @@ namespace GWOP2Excel
                 result.ErrorMessage = "mess:" + ex.Message + " source:" + ex.Source.ToString();
                 return result;
             }
+            finally
+            {
+                if (excelConnection != null)
+                    excelConnection.Close();
+            }
         }
 
-        public static void ImportZestawieniaDokumentowStronicowanie(int StartIndex, ref int pageSize, string FileName, ref int RowsCount, ref string nazwaZadania, CWniosek cWniosek, CSlownik globalOMDictionariesCSlownik)
+        /// <summary> Importuje jedną stronę zestawienia dokumentów z Excela
+        /// </summary>
+        /// <returns>Obiekt ImportExcelValidator strony; null, gdy nie zgodzono się nadpisać zestawienia</returns>
+        public static ImportExcelValidator ImportZestawieniaDokumentowStronicowanie(int StartIndex, ref int pageSize, string FileName, ref int RowsCount, ref string nazwaZadania, CWniosek cWniosek, CSlownik globalOMDictionariesCSlownik)
         {
 
             bool firstRecord = true;
@@ -1091,7 +1123,7 @@ namespace GWOP2Excel
                 // Czy usunąć istniejące zestawienie dokumentów
                 DialogResult r = MessageBox.Show("Na zestawieniu dokumentów znajdują się już pozycje. Zostaną one nadpisane. Kontynuować?", "Import z Excela", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (r == DialogResult.No)
-                    return;
+                    return null;
             }
 
             ImportExcelValidator result = new ImportExcelValidator();
@@ -1101,6 +1133,8 @@ namespace GWOP2Excel
                 System.Data.DataTable excelSheets = null;
                 string strConn = ExcelConnectionString(FileName);
                 excelConnection = new OleDbConnection(strConn);
+                try
+                {
                 excelConnection.Open();
                 excelSheets = excelConnection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
                 if (excelSheets != null)
@@ -1113,7 +1147,7 @@ namespace GWOP2Excel
                     daExcelAdapter.Fill(excelSheets);
 
                     // Wiersz w excelu, na którym jest pierwszy rekord.
-                    int wiersz = StartIndex;
+                    int wiersz = StartIndex + 1;
                     int OffsetRow = -1;
                     CZestawienieDokumentowPozycja cZestawienieDokumentowPozycja = null;
                     RowsCount = excelSheets.Rows.Count;
@@ -1122,7 +1156,7 @@ namespace GWOP2Excel
                     {
 
                             if (i >= excelSheets.Rows.Count)
-                                return;
+                                return result;
                             DataRow row = excelSheets.Rows[i];
                             bool zaimportowano = true;
                             string numerZadania = Convert.ToString(row[KOLUMNA_ZADANIE]);
@@ -1333,6 +1367,12 @@ namespace GWOP2Excel
                         }
                     
                 }
+                }
+                finally
+                {
+                    excelConnection.Close();
+                }
+                return result;
         }
 
         /// <summary> Eksportuje zestawienie dokumentów do Excele na podstawie szablonu do IG
@@ -1342,10 +1382,11 @@ namespace GWOP2Excel
         public static void EksportZestawieniaDokumentowIG(string FileName, GWPIGObj.CWniosek cWniosek)
         {
             CultureInfo ci = Thread.CurrentThread.CurrentCulture;
+            Microsoft.Office.Interop.Excel.Application excelApp = null;
             try
             {
                 // Ustawienie języka i inicjalizecja obektu Excell
-                Microsoft.Office.Interop.Excel.Application excelApp = new Microsoft.Office.Interop.Excel.Application();
+                excelApp = new Microsoft.Office.Interop.Excel.Application();
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
                 // Otwarcie pliku Excel
                 
@@ -1376,6 +1417,11 @@ namespace GWOP2Excel
             {
                 Thread.CurrentThread.CurrentCulture = ci;
                 throw new Exception(ex.Message);
+            }
+            finally
+            {
+                if (excelApp != null)
+                    excelApp.Quit();
             }
             Thread.CurrentThread.CurrentCulture = ci;
         }
@@ -1438,6 +1484,8 @@ namespace GWOP2Excel
             System.Data.DataTable excelSheets = null;
             string strConn = ExcelConnectionString(FileName);
             excelConnection = new OleDbConnection(strConn);
+            try
+            {
             excelConnection.Open();
             excelSheets = excelConnection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
             if (excelSheets != null)
@@ -1573,6 +1621,11 @@ namespace GWOP2Excel
                         }
                     }
                 }
+            }
+            }
+            finally
+            {
+                excelConnection.Close();
             }
             cWniosek.PrzenumerujDokumenty();
         }
