@@ -133,10 +133,15 @@ namespace System.Data.OleDb
             return dataTable.Rows.Count;
         }
 
+        /// <summary> DateUtil z NPOI pamięta ostatni sprawdzony format we wspólnych polach: importy w kilku wątkach sprawdzają go po kolei
+        /// </summary>
+        private static readonly object sprawdzanieFormatu = new object();
+
         private static object Wartosc(ICell komorka)
         {
             if (komorka != null && komorka.CellType == CellType.Numeric)
-                return DateUtil.IsCellDateFormatted(komorka) ? (object)komorka.DateCellValue : komorka.NumericCellValue;
+                lock (sprawdzanieFormatu)
+                    return DateUtil.IsCellDateFormatted(komorka) ? (object)komorka.DateCellValue : komorka.NumericCellValue;
             if (komorka != null && komorka.CellType == CellType.String && komorka.StringCellValue != "")
                 return komorka.StringCellValue;
             return DBNull.Value;
