@@ -367,7 +367,7 @@ namespace GWOP2Excel
                 int lastPriorytet = cWniosek.Pozycje_Zal2_6_TylkoWidoczne[0].Priorytet;
                 int lastDzial = cWniosek.Pozycje_Zal2_6_TylkoWidoczne[0].Dzialanie;
                 int lastPriorytetAdd = -1;
-                int lasDzialaniedAdd = -1;
+                int lastDzialanieAdd = -1;
                 bool drawPriorytetAdd = false;
                 foreach (CZal2_6Pozycja pozycja in cWniosek.Pozycje_Zal2_6)
                 {
@@ -375,14 +375,14 @@ namespace GWOP2Excel
                     drawPriorytetAdd = false;
                     if (lastPriorytetAdd != pozycja.Priorytet)
                     {
-                            lasDzialaniedAdd = pozycja.Dzialanie;
+                            lastDzialanieAdd = pozycja.Dzialanie;
                             lastPriorytetAdd = pozycja.Priorytet;
                             drawPriorytetAdd = true;
                             wierszStart++; // priorytet
                     }
-                    if (lasDzialaniedAdd != pozycja.Dzialanie || drawPriorytetAdd) // przy zmianie priorytetu, wyświetlamy nazwę także dlatego wstawiona jest także prosta druga linijka
+                    if (lastDzialanieAdd != pozycja.Dzialanie || drawPriorytetAdd) // przy zmianie priorytetu, wyświetlamy nazwę także dlatego wstawiona jest także prosta druga linijka
                     {
-                        lasDzialaniedAdd = pozycja.Dzialanie;
+                        lastDzialanieAdd = pozycja.Dzialanie;
                         wierszStart++;
                     }
                     wierszStart++;
@@ -820,7 +820,7 @@ namespace GWOP2Excel
         /// <param name="FileName">Nazwa pliku</param>
         /// <param name="cWniosek">Wniosek o płatność</param>
         /// <returns>Obiekt ImportExcelValidator</returns>
-        public static ImportExcelValidator ImportZestawieniaDokumentow(string FileName, CWniosek cWniosek, CSlownik globalOMDictionariesCSlownik, BackgroundWorker worker)
+        public static ImportExcelValidator ImportZestawieniaDokumentow(string FileName, CWniosek cWniosek, CSlownik slownikZrodel, BackgroundWorker worker)
         {
 
             ImportExcelValidator result = new ImportExcelValidator();
@@ -851,11 +851,11 @@ namespace GWOP2Excel
                 CZestawienieDokumentowPozycja cZestawienieDokumentowPozycja = null;
 
                 int iLicznik = 0;
-                int columnThere = 0;
+                int columnOffset = 0;
                
                 // arkusz bez kolumny zadań zleconych - kolumny kwot przesunięte o jedną w lewo
                 if(excelSheets.Columns[8].ColumnName.IndexOf("brutto")!=-1)
-                        columnThere-=1;
+                        columnOffset-=1;
                 foreach (DataRow row in excelSheets.Rows)
                 {
                     if (worker.CancellationPending)
@@ -938,9 +938,9 @@ namespace GWOP2Excel
 
                             try
                             {
-                                if (row[KOLUMNA_BRUTTO+columnThere] != DBNull.Value)
+                                if (row[KOLUMNA_BRUTTO+columnOffset] != DBNull.Value)
                                 {
-                                    decimal kwotaBrutto = Convert.ToDecimal(row[KOLUMNA_BRUTTO + columnThere]);
+                                    decimal kwotaBrutto = Convert.ToDecimal(row[KOLUMNA_BRUTTO + columnOffset]);
                                     _cTmpCWniosekWiersz.KWOTA_BRUTTO = kwotaBrutto;
                                 }
                                 else
@@ -954,9 +954,9 @@ namespace GWOP2Excel
                             }
                             try
                             {
-                                if (row[KOLUMNA_NETTO + columnThere] != DBNull.Value)
+                                if (row[KOLUMNA_NETTO + columnOffset] != DBNull.Value)
                                 {
-                                    decimal kwotaNetto = Convert.ToDecimal(row[KOLUMNA_NETTO + columnThere]);
+                                    decimal kwotaNetto = Convert.ToDecimal(row[KOLUMNA_NETTO + columnOffset]);
                                     _cTmpCWniosekWiersz.KWOTA_NETTO = kwotaNetto;
                                 }
                                 else
@@ -970,9 +970,9 @@ namespace GWOP2Excel
                             }
                             try
                             {
-                                if (row[KOLUMNA_WYD_KWAL + columnThere] != DBNull.Value)
+                                if (row[KOLUMNA_WYD_KWAL + columnOffset] != DBNull.Value)
                                 {
-                                    decimal kwotaKwal = Convert.ToDecimal(row[KOLUMNA_WYD_KWAL + columnThere]);
+                                    decimal kwotaKwal = Convert.ToDecimal(row[KOLUMNA_WYD_KWAL + columnOffset]);
                                     _cTmpCWniosekWiersz.KWOTA_KWAL = kwotaKwal;
                                 }
                                 else
@@ -986,9 +986,9 @@ namespace GWOP2Excel
                             }
                             try
                             {
-                                if (row[KOLUMNA_VAT + columnThere] != DBNull.Value)
+                                if (row[KOLUMNA_VAT + columnOffset] != DBNull.Value)
                                 {
-                                    decimal kwotaVAT = Convert.ToDecimal(row[KOLUMNA_VAT + columnThere]);
+                                    decimal kwotaVAT = Convert.ToDecimal(row[KOLUMNA_VAT + columnOffset]);
                                     _cTmpCWniosekWiersz.KWOTA_VAT = kwotaVAT;
                                 }
                                 else
@@ -1001,11 +1001,11 @@ namespace GWOP2Excel
                                 result.AddError(wiersz, KOLUMNA_VAT, ex.Message);
                             }
 
-                            if (row[KOLUMNA_ZRODLA + columnThere] != DBNull.Value)
+                            if (row[KOLUMNA_ZRODLA + columnOffset] != DBNull.Value)
                             {
-                                string zrodla = Convert.ToString(row[KOLUMNA_ZRODLA + columnThere]);
+                                string zrodla = Convert.ToString(row[KOLUMNA_ZRODLA + columnOffset]);
 
-                                if (globalOMDictionariesCSlownik.ELEM(zrodla, false) == null)
+                                if (slownikZrodel.ELEM(zrodla, false) == null)
                                 {
                                     result.AddError(wiersz, KOLUMNA_ZRODLA, "");
                                 }
@@ -1054,7 +1054,7 @@ namespace GWOP2Excel
                             }
 
 
-                            if (columnThere == 0 && (row[KOLUMNA_ZADANIA_ZLECONE].ToString().ToUpperInvariant() == "N" || row[KOLUMNA_ZADANIA_ZLECONE].ToString().ToUpperInvariant() == "T"))
+                            if (columnOffset == 0 && (row[KOLUMNA_ZADANIA_ZLECONE].ToString().ToUpperInvariant() == "N" || row[KOLUMNA_ZADANIA_ZLECONE].ToString().ToUpperInvariant() == "T"))
                             {
                                 if (row[KOLUMNA_ZADANIA_ZLECONE] != DBNull.Value)
                                 {
@@ -1114,7 +1114,7 @@ namespace GWOP2Excel
         /// <summary> Importuje jedną stronę zestawienia dokumentów z Excela
         /// </summary>
         /// <returns>Obiekt ImportExcelValidator strony; null, gdy nie zgodzono się nadpisać zestawienia</returns>
-        public static ImportExcelValidator ImportZestawieniaDokumentowStronicowanie(int StartIndex, ref int pageSize, string FileName, ref int RowsCount, ref string nazwaZadania, CWniosek cWniosek, CSlownik globalOMDictionariesCSlownik)
+        public static ImportExcelValidator ImportZestawieniaDokumentowStronicowanie(int StartIndex, ref int pageSize, string FileName, ref int RowsCount, ref string nazwaZadania, CWniosek cWniosek, CSlownik slownikZrodel)
         {
 
             bool firstRecord = true;
@@ -1292,7 +1292,7 @@ namespace GWOP2Excel
                                     {
                                         string zrodla = Convert.ToString(row[KOLUMNA_ZRODLA]);
 
-                                        if (globalOMDictionariesCSlownik.ELEM(zrodla, false) == null)
+                                        if (slownikZrodel.ELEM(zrodla, false) == null)
                                         {
                                             result.AddError(wiersz, KOLUMNA_ZRODLA, "");
                                         }
