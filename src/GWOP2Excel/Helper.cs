@@ -309,7 +309,7 @@ namespace GWOP2Excel
                 Workbook excelWorkBook = excelApp.Workbooks.Open(NazwaSzablonu("Zalcznik2Template.xlt"), System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing,
                                                                     System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing,
                                                                     System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing,
-                                                                    System.Reflection.Missing.Value, (object)System.Reflection.Missing.Value);
+                                                                    System.Reflection.Missing.Value, System.Reflection.Missing.Value);
                 
                 Worksheet excelWorkSheet = (Worksheet)excelWorkBook.Worksheets[1];
                 int wierszStart = 11;
@@ -633,8 +633,7 @@ namespace GWOP2Excel
 
             foreach (FileInfo file in files)
             {
-                string myPath = file.FullName;
-                return myPath;
+                return file.FullName;
             }
             return "";
         }
@@ -702,7 +701,7 @@ namespace GWOP2Excel
                 Workbook excelWorkBook = excelApp.Workbooks.Open(NazwaSzablonu("szablonPOKL.dat"), System.Type.Missing, System.Type.Missing, System.Type.Missing,
                                                                     System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing,
                                                                     System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing,
-                                                                    System.Type.Missing, System.Reflection.Missing.Value, (object)System.Reflection.Missing.Value);
+                                                                    System.Type.Missing, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
 
                 Worksheet excelWorkSheet = (Worksheet)excelWorkBook.Worksheets[1];
 
@@ -854,7 +853,7 @@ namespace GWOP2Excel
                 int columnOffset = 0;
                
                 // arkusz bez kolumny zadań zleconych - kolumny kwot przesunięte o jedną w lewo
-                if(excelSheets.Columns[8].ColumnName.IndexOf("brutto")!=-1)
+                if(excelSheets.Columns[KOLUMNA_ZADANIA_ZLECONE].ColumnName.IndexOf("brutto")!=-1)
                         columnOffset-=1;
                 foreach (DataRow row in excelSheets.Rows)
                 {
@@ -864,7 +863,7 @@ namespace GWOP2Excel
                         break;
                     }
                     iLicznik++;
-                    worker.ReportProgress(Convert.ToInt32(iLicznik*100/excelSheets.Rows.Count));
+                    worker.ReportProgress(iLicznik*100/excelSheets.Rows.Count);
                     string numerZadania = Convert.ToString(row[KOLUMNA_ZADANIE]);
 
                     if (numerZadania != "")
@@ -1393,7 +1392,7 @@ namespace GWOP2Excel
                 Workbook excelWorkBook = excelApp.Workbooks.Open(NazwaSzablonu("szablonIG.dat"), System.Type.Missing, System.Type.Missing, System.Type.Missing,
                                                                     System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing,
                                                                     System.Type.Missing, System.Type.Missing, System.Type.Missing, System.Type.Missing,
-                                                                    System.Type.Missing, System.Reflection.Missing.Value, (object)System.Reflection.Missing.Value);
+                                                                    System.Type.Missing, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
 
 
                 Worksheet excelWorkSheet = (Worksheet)excelWorkBook.Worksheets[1];
@@ -1406,7 +1405,7 @@ namespace GWOP2Excel
 
                         if (pozycja.FLAGA_ZADANIE)
                         {
-                            excelWorkSheet.Cells[wiersz, KOLUMNA_NUMER_DOKUMENTU] = "";
+                            excelWorkSheet.Cells[wiersz, KOLUMNA_NUMER_DOKUMENTU_IG] = "";
                             wiersz++;
                         }
                 }
